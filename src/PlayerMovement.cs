@@ -582,6 +582,7 @@ public class PlayerMovement : MonoBehaviour {
 							PlayerCoins = PlayerCoins / 3;
 							if (other.gameObject.name.Contains ("Purple")) {
 								Damage++;
+								Weapon.GetComponent<WeaponController> ().Damage = Damage;
 								GetComponent<SpriteRenderer> ().color = Color.yellow;
 	
 							} 
@@ -598,6 +599,7 @@ public class PlayerMovement : MonoBehaviour {
 							PlayerCoins = PlayerCoins - 89;
 							if (other.gameObject.name.Contains ("Purple")) {
 								Damage++;
+								Weapon.GetComponent<WeaponController> ().Damage = Damage;
 								GetComponent<SpriteRenderer> ().color = Color.yellow;
 	
 							} 
