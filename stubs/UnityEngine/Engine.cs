@@ -21,7 +21,7 @@ public static class Engine {
 		frame = 0;
 		Input.axes.Clear();
 		Input.pressedFrame.Clear();
-		Random.source = new System.Random(0);
+		Random.InitState(0);
 	}
 
 	// One frame: Start, FixedUpdate, physics, contacts, Update, then the destroys.

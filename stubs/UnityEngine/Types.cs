@@ -54,6 +54,7 @@ public static class Mathf {
 
 public static class Random {
 	internal static System.Random source = new System.Random(0);
+	public static void InitState(int seed) { source = new System.Random(seed); }
 	// The maximum is included for floats and left out for ints, as in the engine.
 	public static float Range(float min, float max) { return min + (float)(source.Next() / (double)(int.MaxValue - 1)) * (max - min); }
 	public static int Range(int min, int max) { return source.Next(min, max); }
