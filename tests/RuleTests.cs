@@ -23,9 +23,15 @@ public class RuleTests {
 		Game.Run (1, "Fire12");
 		Assert.Equal (3, two.Speed);
 		Assert.Equal ("moneybag9", two.MoneyBag.sprite.name);
-		// 59 coins are not over half of the 267 once held.
+		// Nothing is bought at half of the 267 once held, and something is just over it.
+		for (int i = 0; i < 74; i++) Game.Place (Game.Level.CoinTile, two.transform.position);
+		Game.Run (1);
 		Game.Run (5, "Fire12");
 		Assert.Equal (3, two.Speed);
+		Game.Place (Game.Level.CoinTile, two.transform.position);
+		Game.Run (1);
+		Game.Run (1, "Fire12");
+		Assert.Equal (4, two.Speed);
 	}
 
 	[Fact]
