@@ -48,6 +48,14 @@ static class Game {
 		Hold (new[] { "Horizontal" + suffix + "=0", "Vertical" + suffix + "=0" }, false);
 	}
 
+	// Player 1 attacks. In the engine the swing animation switches the sword's hit box on; the
+	// stand-in plays no animation, so this does it for the swing.
+	public static void Swing () {
+		Run (1, "Fire1");
+		GameObject.Find ("Sword").GetComponent<BoxCollider2D> ().enabled = true;
+		Run (1);
+	}
+
 	public static PlayerMovement Guy (int number) { return GameObject.Find ("guy" + number).GetComponent<PlayerMovement> (); }
 	public static LevelImporter Level { get { return GameObject.Find ("Level").GetComponent<LevelImporter> (); } }
 	public static CameraFollow Follow { get { return Camera.main.GetComponent<CameraFollow> (); } }

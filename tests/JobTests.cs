@@ -109,11 +109,8 @@ public class JobTests {
 		Assert.False (target.thisHead.enabled);
 
 		EnemyController front = Game.Place (Game.Level.EnemyTile, Near (one, -3f * one.transform.localScale.x, 0f)).GetComponent<EnemyController> ();
-		Game.Run (1, "Fire1");
+		Game.Swing ();
 		Assert.True (Game.Music.Swing.isPlaying);
-		// In the engine the swing animation switches the sword's hit box on; the stand-in plays no animation.
-		GameObject.Find ("Sword").GetComponent<BoxCollider2D> ().enabled = true;
-		Game.Run (1);
 		Assert.Equal (2, front.HP);
 	}
 
@@ -229,10 +226,7 @@ public class JobTests {
 		Assert.Equal (2, one.Damage);
 		Assert.Equal ("moneybag1", one.MoneyBag.sprite.name);
 		EnemyController enemy = Game.Place (Game.Level.EnemyTile, Near (one, -3f * one.transform.localScale.x, 0f)).GetComponent<EnemyController> ();
-		Game.Run (1, "Fire1");
-		// In the engine the swing animation switches the sword's hit box on; the stand-in plays no animation.
-		GameObject.Find ("Sword").GetComponent<BoxCollider2D> ().enabled = true;
-		Game.Run (1);
+		Game.Swing ();
 		Assert.Equal (1, enemy.HP);
 	}
 
