@@ -18,7 +18,8 @@ public static class Program {
 			string[] words = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
 			var axes = new Dictionary<string, float> ();
 			var buttons = new List<string> ();
-			bool readable = words.Length > 0 && int.TryParse (words [0], out int frames) && frames >= 0;
+			int frames = 0;
+			bool readable = words.Length > 0 && int.TryParse (words [0], out frames) && frames >= 0;
 			foreach (string word in words.Skip (1)) {
 				string[] parts = word.Split ('=');
 				if (parts.Length == 1 && parts [0] != "") {
@@ -35,7 +36,7 @@ public static class Program {
 			}
 			foreach (var axis in axes) Input.SetAxis (axis.Key, axis.Value);
 			foreach (string button in buttons) Input.SetButton (button, true);
-			for (int i = 0; i < int.Parse (words [0]); i++) Engine.Step ();
+			for (int i = 0; i < frames; i++) Engine.Step ();
 			foreach (var axis in axes) Input.SetAxis (axis.Key, 0f);
 			foreach (string button in buttons) Input.SetButton (button, false);
 			Console.WriteLine (Status ());
