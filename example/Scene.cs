@@ -95,6 +95,7 @@ public static class Scene {
 		WeaponController swordController = Weapon (guy1, "Sword");
 		swordController.Sword = sword;
 		swordController.SwordSwing = guy1.Weapon.AddComponent<Animator> ();
+		guy1.Weapon.AddComponent<SwingClip> ().Sword = sword;
 		Weapon (guy2, "Bow");
 		guy1.ShieldSplash1 = Splash ("shieldeffectexp1", guy1);
 		guy1.ShieldSplash2 = Splash ("shieldeffectexp2", guy1);
@@ -224,5 +225,20 @@ public static class Scene {
 
 	static Sprite Blank (string name) {
 		return new Sprite { name = name };
+	}
+}
+
+/// <summary>
+/// Stands for the sword's swing animation clip, which the stand-in engine does not play: while the
+/// weapon's Animator has IsSwing set, the sword's hit box is on.
+/// </summary>
+public class SwingClip : MonoBehaviour {
+
+	public GameObject Sword;
+
+	void Update () {
+		if (GetComponent<Animator> ().GetBool ("IsSwing")) {
+			Sword.GetComponent<BoxCollider2D> ().enabled = true;
+		}
 	}
 }

@@ -48,11 +48,9 @@ static class Game {
 		Hold (new[] { "Horizontal" + suffix + "=0", "Vertical" + suffix + "=0" }, false);
 	}
 
-	// Player 1 attacks. In the engine the swing animation switches the sword's hit box on; the
-	// stand-in plays no animation, so this does it for the swing.
+	// Player 1 attacks.
 	public static void Swing () {
 		Run (1, "Fire1");
-		GameObject.Find ("Sword").GetComponent<BoxCollider2D> ().enabled = true;
 		Run (1);
 	}
 
