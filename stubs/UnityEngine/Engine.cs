@@ -66,7 +66,7 @@ public static class Engine {
 	// Boxes are axis-aligned: position plus or minus size x |scale| / 2; one with no area touches nothing.
 	static void Contacts() {
 		var boxes = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<BoxCollider2D>()).Where(c => c.enabled)
-			.Select(c => (box: c, body: Body(c.transform), at: c.transform.position, half: Half(c))).Where(c => c.half.x > 0 && c.half.y > 0).ToList();
+			.Select(c => (box: c, body: c.GetComponentInParent<Rigidbody2D>(), at: c.transform.position, half: Half(c))).Where(c => c.half.x > 0 && c.half.y > 0).ToList();
 		var now = new Dictionary<(BoxCollider2D, BoxCollider2D), bool>();
 		for (int i = 0; i < boxes.Count; i++) {
 			for (int j = i + 1; j < boxes.Count; j++) {
@@ -93,14 +93,6 @@ public static class Engine {
 			Send(b.gameObject, "OnTriggerExit2D", a);
 		}
 		touching = now;
-	}
-
-	static Rigidbody2D Body(Transform t) {
-		for (; t != null; t = t.parent) {
-			Rigidbody2D rb = t.gameObject.GetComponent<Rigidbody2D>();
-			if (rb != null) return rb;
-		}
-		return null;
 	}
 
 	static Vector2 Half(BoxCollider2D c) {
