@@ -48,11 +48,15 @@ public static class Program {
 		string text = status.ToString (CultureInfo.InvariantCulture);
 		foreach (string name in new[] { "guy1", "guy2" }) {
 			PlayerMovement player = GameObject.Find (name).GetComponent<PlayerMovement> ();
-			int hearts = new[] { player.Heart1, player.Heart2, player.Heart3 }.Count (heart => heart.color == Color.white);
-			FormattableString part = $" {name}=({player.transform.position.x:F2},{player.transform.position.y:F2}) hearts={hearts} bag={player.MoneyBag.sprite.name} living={player.Living}";
+			FormattableString part = $" {name}=({player.transform.position.x:F2},{player.transform.position.y:F2}) hearts={Hearts (player)} bag={player.MoneyBag.sprite.name} living={player.Living}";
 			text += part.ToString (CultureInfo.InvariantCulture);
 		}
 		int enemies = GameObject.FindGameObjectsWithTag ("Enemy").Count (enemy => enemy.GetComponent<EnemyController> ().Alive);
 		return text + " enemies=" + enemies + " level=" + GameObject.Find ("Level").transform.childCount;
+	}
+
+	// A player's HP as its white hearts show it.
+	public static int Hearts (PlayerMovement player) {
+		return new[] { player.Heart1, player.Heart2, player.Heart3 }.Count (heart => heart.color == Color.white);
 	}
 }

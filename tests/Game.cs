@@ -63,10 +63,6 @@ static class Game {
 		get { return GameObject.FindGameObjectsWithTag ("Enemy").Select (enemy => enemy.GetComponent<EnemyController> ()).ToList (); }
 	}
 
-	public static int Hearts (PlayerMovement player) {
-		return new[] { player.Heart1, player.Heart2, player.Heart3 }.Count (heart => heart.color == Color.white);
-	}
-
 	// Clones one of the scene's prefabs to a place, as the importer does.
 	public static GameObject Place (GameObject prefab, Vector3 at) {
 		GameObject go = UnityEngine.Object.Instantiate (prefab);

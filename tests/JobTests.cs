@@ -129,7 +129,7 @@ public class JobTests {
 		Assert.NotEqual (lit, one.Glow2.color);
 		Game.Run (45);
 		Assert.True (arrow == null);
-		Assert.Equal (3, Game.Hearts (one));
+		Assert.Equal (3, Program.Hearts (one));
 
 		Game.Run (10);
 		EnemyController enemy = Game.Place (Game.Level.EnemyTile, Near (one, -1.6f, 0f)).GetComponent<EnemyController> ();
@@ -215,10 +215,10 @@ public class JobTests {
 		PlayerMovement one = Game.Guy (1), two = Game.Guy (2);
 		Game.Place (Game.Level.TrapTiles [1], two.transform.position);
 		Game.Run (1);
-		Assert.Equal (2, Game.Hearts (two));
+		Assert.Equal (2, Program.Hearts (two));
 		Game.WalkTo (2, 12.8f, -2.48f);
 		Game.Run (1, "Fire12");
-		Assert.Equal (3, Game.Hearts (two));
+		Assert.Equal (3, Program.Hearts (two));
 
 		Game.WalkTo (1, 10.24f, -2.48f);
 		Assert.Equal (Color.white, GameObject.Find ("PurplePotion").GetComponent<SpriteRenderer> ().color);
@@ -239,18 +239,18 @@ public class JobTests {
 		Game.WalkTo (1, 22f, .04f);
 		Game.Place (spikes, one.transform.position);
 		Game.Run (1);
-		Assert.Equal (2, Game.Hearts (one));
+		Assert.Equal (2, Program.Hearts (one));
 		Assert.Equal (Color.black, one.Heart3.color);
 		Game.Place (spikes, one.transform.position);
 		Game.Place (spikes, one.transform.position);
 		Game.Run (2);
 		Assert.False (one.Living);
-		Assert.Equal (0, Game.Hearts (one));
+		Assert.Equal (0, Program.Hearts (one));
 		Assert.Equal (.3f, one.ThisBody.color.a, 3);
 		Assert.False (one.GetComponent<BoxCollider2D> ().enabled);
 		Game.WalkTo (1, 14f, .04f);
 		Assert.True (one.Living);
-		Assert.Equal (1, Game.Hearts (one));
+		Assert.Equal (1, Program.Hearts (one));
 		Assert.True (one.GetComponent<BoxCollider2D> ().enabled);
 	}
 
@@ -260,8 +260,8 @@ public class JobTests {
 		PlayerMovement one = Game.Guy (1);
 		EnemyController near = Game.Place (Game.Level.EnemyTile, Near (one, -5f, 0f)).GetComponent<EnemyController> ();
 		EnemyController far = Game.Place (Game.Level.EnemyTile, Near (one, -11f, 0f)).GetComponent<EnemyController> ();
-		for (int i = 0; i < 200 && Game.Hearts (one) == 3; i++) Game.Run (1);
-		Assert.Equal (2, Game.Hearts (one));
+		for (int i = 0; i < 200 && Program.Hearts (one) == 3; i++) Game.Run (1);
+		Assert.Equal (2, Program.Hearts (one));
 		Assert.True (near.ThisAnim.GetBool ("Swing"));
 		Assert.True (Game.Music.Hit.isPlaying);
 		Assert.Equal (-5f, far.transform.position.x, 3);
@@ -299,7 +299,7 @@ public class JobTests {
 
 		GameObject spikes = Game.Place (level.TrapTiles [1], one.transform.position);
 		Game.Run (1);
-		Assert.Equal (2, Game.Hearts (one));
+		Assert.Equal (2, Program.Hearts (one));
 		Assert.True (spikes.transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled);
 		Game.Run (26);
 		Assert.False (spikes.transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled);
@@ -331,11 +331,11 @@ public class JobTests {
 		floor.name = "floortrap(Clone)";
 		floor.GetComponent<BoxCollider2D> ().isTrigger = true;
 		level.UnFilledSpikes.Add (floor);
-		int hearts = Game.Hearts (two);
+		int hearts = Program.Hearts (two);
 		Game.WalkTo (1, one.transform.position.x, -3f);
 		Assert.True (floor.GetComponent<BoxCollider2D> ().enabled);
 		Assert.Equal ("spikeup", floor.GetComponent<SpriteRenderer> ().sprite.name);
-		Assert.Equal (hearts - 1, Game.Hearts (two));
+		Assert.Equal (hearts - 1, Program.Hearts (two));
 		Game.Run (100);
 		Assert.False (floor.GetComponent<BoxCollider2D> ().enabled);
 		Assert.Equal ("spikedown", floor.GetComponent<SpriteRenderer> ().sprite.name);
