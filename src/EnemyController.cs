@@ -72,7 +72,9 @@ public class EnemyController : MonoBehaviour {
 				if(dircal.y<-1.0f){
 					dircal= new Vector2(dircal.x,-1.0f);
 				}
-				rigidbody2D.AddForce(dircal);
+				if(Swinging<Time.realtimeSinceStartup){
+					rigidbody2D.AddForce(dircal);
+				}
 			}
 			if(PlayerTarget==2){
 				Vector2 dircal=Player2.transform.localPosition-transform.localPosition;
@@ -88,8 +90,7 @@ public class EnemyController : MonoBehaviour {
 				if(dircal.y<-1.0f){
 					dircal= new Vector2(dircal.x,-1.0f);
 				}
-				// Movement toward player 2 stops while a swing is in progress; toward player 1 it
-				// does not.
+				// Movement toward either player stops while a swing is in progress.
 				if(Swinging<Time.realtimeSinceStartup){
 					rigidbody2D.AddForce(dircal);
 				}

@@ -533,6 +533,7 @@ public class LevelImporter : MonoBehaviour {
 				// loop runs backwards so indices stay valid while children go.
 				for (int i=count-1; i > 0; i--)
 					Destroy(transform.GetChild(i).gameObject);
+				UnFilledSpikes.Clear();
 				// Calls Start directly to rebuild the shop; it also resets the spike timer and
 				// sets levelsloaded back to 1.
 				Start();

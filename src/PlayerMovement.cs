@@ -320,7 +320,7 @@ public class PlayerMovement : MonoBehaviour {
 			if (Input.GetButtonDown ("Fire1")&&Living) {
 				if (Weapon.GetComponent<WeaponController> ().WeaponType == "Bow") {
 					Weapon.GetComponent<WeaponController> ().Swing ();
-					if (transform.localScale.x == -1f) {
+					if (transform.localScale.x == -.5f) {
 						GameObject go = ((GameObject)(Instantiate (Arrow)));
 						go.transform.localPosition = new Vector2 (transform.localPosition.x - 1.5f, transform.localPosition.y);
 						go.GetComponent<ProjectileController> ().Direction = "Right";

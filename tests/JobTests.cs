@@ -179,12 +179,15 @@ public class JobTests {
 	[Fact]
 	public void GoingHomeTurnsTheCameraRevivesEnemiesAndRebuildsTheShop () {
 		Game.Start ();
+		// With this seed one of the two sections has a floor spike.
+		UnityEngine.Random.InitState (4);
 		while (Camera.main.transform.position.x + 10 <= 100) Game.Run (1, "Horizontal=1", "Horizontal2=1");
 		Game.Run (1);
 		Game.Run (1, "Fire3");
 		Game.Run (50);
 		Game.Run (1, "Fire32");
 		Assert.Equal ("Left", Game.Follow.Direction);
+		Assert.NotEmpty (Game.Level.UnFilledSpikes);
 		// Two sections are loaded, so revived enemies get one HP each.
 		Assert.All (Game.Enemies, enemy => {
 			Assert.True (enemy.Alive);
@@ -193,6 +196,8 @@ public class JobTests {
 		PlayerMovement one = Game.Guy (1), two = Game.Guy (2);
 		while (one.transform.position.x >= 20 || two.transform.position.x >= 20) Game.Run (1, "Horizontal=-1", "Horizontal2=-1");
 		Assert.Equal (11, Game.Level.transform.childCount);
+		// The sections' floor spikes went with them; the button must find none of them left.
+		Assert.Empty (Game.Level.UnFilledSpikes);
 		Assert.Single (Game.Under ("enemy(Clone)"));
 		while (one.transform.position.x >= 5) Game.Run (1, "Horizontal=-1", "Horizontal2=-1");
 		Assert.Equal ("Right", Game.Follow.Direction);

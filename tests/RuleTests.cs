@@ -41,8 +41,8 @@ public class RuleTests {
 		Transform level = importer.transform;
 		var sections = new List<List<GameObject>> ();
 		int seen = level.childCount;
-		// With this seed the first four sections are a hard, an easy, a loot and a medium one.
-		Random.InitState (15);
+		// With this seed the first four sections are a hard, a medium, an easy and a loot one.
+		Random.InitState (12);
 		while (sections.Count < 4) {
 			Game.Run (1, "Horizontal=1", "Horizontal2=1");
 			if (level.childCount > seen) sections.Add (Enumerable.Range (seen, level.childCount - seen).Select (i => level.GetChild (i).gameObject).ToList ());
