@@ -24,7 +24,7 @@ public class CameraFollow : MonoBehaviour {
 		{
 			// Revived enemies get half the sections loaded as HP, truncated; with 5 loaded they
 			// get 2, with 1 loaded they get 0 and die on the first hit.
-			enemy.GetComponent<EnemyController>().HP = (int)levelsLoaded/2;
+			enemy.GetComponent<EnemyController>().HP = levelsLoaded/2;
 			enemy.GetComponent<EnemyController>().Alive = true;
 			enemy.GetComponent<EnemyController>().thisHead.enabled = true;
 			enemy.GetComponent<BoxCollider2D>().enabled=true;

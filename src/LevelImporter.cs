@@ -47,8 +47,8 @@ public class LevelImporter : MonoBehaviour {
 		int Layer = 0;
 		
 		foreach (XmlNode node in xmlDoc.DocumentElement.ChildNodes) {//xml start
-			if(node.Name.ToString() == "layer"){
-				Debug.Log(node.Attributes["name"].Value.ToString());
+			if(node.Name == "layer"){
+				Debug.Log(node.Attributes["name"].Value);
 				foreach(XmlNode nodedata in node.ChildNodes){
 					
 					foreach(XmlNode cord in nodedata.ChildNodes){
@@ -56,7 +56,7 @@ public class LevelImporter : MonoBehaviour {
 						// Each child of the layer data is one tile with a gid; 0 means empty and
 						// any other gid picks BaseTextures[gid-1], so the sprite list must reach
 						// the highest gid used.
-						levelTiles[column,row,Layer] = int.Parse(cord.Attributes["gid"].Value.ToString());
+						levelTiles[column,row,Layer] = int.Parse(cord.Attributes["gid"].Value);
 						column++;
 						// A row in these maps is 21 tiles wide; after tile 21 the next row starts.
 						if(column == 21){
@@ -80,7 +80,7 @@ public class LevelImporter : MonoBehaviour {
 					if (levelTiles[i,k,j] != 0) {
 
 						if(j == 0){//groundtiletoggle
-							GameObject gt = Instantiate(GroundTile) as GameObject;
+							GameObject gt = Instantiate(GroundTile);
 							gt.GetComponent<SpriteRenderer>().sprite = BaseTextures[levelTiles[i,k,j]-1];
 							// Tiles are 2.56 units apart horizontally and 1.26 vertically; k=7
 							// sits at y=2.56 and k=0 at 2.56-7*1.26=-6.26.
@@ -89,7 +89,7 @@ public class LevelImporter : MonoBehaviour {
 							gt.GetComponent<SpriteRenderer>().sortingOrder = j;
 						}
 						if(j == 1){//groundtiletoggle
-							GameObject gt = Instantiate(GroundTile) as GameObject;
+							GameObject gt = Instantiate(GroundTile);
 							gt.GetComponent<SpriteRenderer>().sprite = BaseTextures[levelTiles[i,k,j]-1];
 							gt.transform.localPosition = new Vector2(i*2.56f,2.56f+((7-k)*-1.26f));
 							gt.transform.parent = this.transform;
@@ -97,7 +97,7 @@ public class LevelImporter : MonoBehaviour {
 							gt.GetComponent<BoxCollider2D>().enabled = true;
 						}
 						if(j == 2){//groundtiletoggle
-							GameObject gt = Instantiate(GroundTile) as GameObject;
+							GameObject gt = Instantiate(GroundTile);
 							gt.GetComponent<SpriteRenderer>().sprite = BaseTextures[levelTiles[i,k,j]-1];
 							gt.transform.localPosition = new Vector2(i*2.56f,2.56f+((7-k)*-1.26f));
 							gt.transform.parent = this.transform;
@@ -109,25 +109,25 @@ public class LevelImporter : MonoBehaviour {
 							// other gids on this layer place nothing.
 							switch(levelTiles[i,k,j]){
 							case 20:
-								GameObject td = Instantiate(TrapTiles[0]) as GameObject;
+								GameObject td = Instantiate(TrapTiles[0]);
 								td.GetComponent<SpriteRenderer>().sprite = BaseTextures[levelTiles[i,k,j]-1];
 								td.transform.localPosition = new Vector2(i*2.56f,2.56f+((7-k)*-1.26f));
 								td.transform.parent = this.transform;
 								break;
 							case 19:
-								GameObject tu = Instantiate(TrapTiles[1]) as GameObject;
+								GameObject tu = Instantiate(TrapTiles[1]);
 								tu.GetComponent<SpriteRenderer>().sprite = BaseTextures[levelTiles[i,k,j]-1];
 								tu.transform.localPosition = new Vector2(i*2.56f,2.56f+((7-k)*-1.26f));
 								tu.transform.parent = this.transform;
 								break;
 							case 13:
-								GameObject tr = Instantiate(TrapTiles[2]) as GameObject;
+								GameObject tr = Instantiate(TrapTiles[2]);
 								tr.GetComponent<SpriteRenderer>().sprite = BaseTextures[levelTiles[i,k,j]-1];
 								tr.transform.localPosition = new Vector2(i*2.56f,2.56f+((7-k)*-1.26f));
 								tr.transform.parent = this.transform;
 								break;
 							case 12:
-								GameObject tl = Instantiate(TrapTiles[3]) as GameObject;
+								GameObject tl = Instantiate(TrapTiles[3]);
 								tl.GetComponent<SpriteRenderer>().sprite = BaseTextures[levelTiles[i,k,j]-1];
 								tl.transform.localPosition = new Vector2(i*2.56f,2.56f+((7-k)*-1.26f));
 								tl.transform.parent = this.transform;
@@ -139,7 +139,7 @@ public class LevelImporter : MonoBehaviour {
 							// Only gid 27 places an enemy in the shop; other gids on this layer
 							// are ignored.
 							if(levelTiles[i,k,j] == 27){
-								GameObject npct = Instantiate(EnemyTile) as GameObject;
+								GameObject npct = Instantiate(EnemyTile);
 								npct.transform.localPosition = new Vector2(i*2.56f,2.56f+((7-k)*-1.26f));
 								npct.transform.parent = this.transform;
 								npct.GetComponent<SpriteRenderer>().sortingOrder = 20;
@@ -147,7 +147,7 @@ public class LevelImporter : MonoBehaviour {
 							}
 						}
 						if(j == 5){//cointile
-							GameObject ct = Instantiate(CoinTile) as GameObject;
+							GameObject ct = Instantiate(CoinTile);
 							ct.transform.localPosition = new Vector2(i*2.56f,2.56f+((7-k)*-1.26f));
 							ct.transform.parent = this.transform;
 							ct.GetComponent<SpriteRenderer>().sortingOrder = j;
@@ -337,13 +337,13 @@ public class LevelImporter : MonoBehaviour {
 		int lvlTRow = 7;
 		int lvlTLayer = 0;
 		foreach (XmlNode node in xmlDoc.DocumentElement.ChildNodes) {//xml start
-			if(node.Name.ToString() == "layer"){
-				Debug.Log(node.Attributes["name"].Value.ToString());
+			if(node.Name == "layer"){
+				Debug.Log(node.Attributes["name"].Value);
 				foreach(XmlNode nodedata in node.ChildNodes){
 					
 					foreach(XmlNode cord in nodedata.ChildNodes){
 						
-						levelTiles[lvlTCol,lvlTRow,lvlTLayer] = int.Parse(cord.Attributes["gid"].Value.ToString());
+						levelTiles[lvlTCol,lvlTRow,lvlTLayer] = int.Parse(cord.Attributes["gid"].Value);
 						lvlTCol++;
 						if(lvlTCol == 21){
 							lvlTRow--;
@@ -368,13 +368,13 @@ public class LevelImporter : MonoBehaviour {
 							// are split from the rest here.
 							if(levelTiles[i,k,j]-1 == 21 || levelTiles[i,k,j]-1 == 22 || levelTiles[i,k,j]-1 == 23
 							   || levelTiles[i,k,j]-1 == 24 || levelTiles[i,k,j]-1 == 25 || levelTiles[i,k,j]-1 == 26 || levelTiles[i,k,j]-1 == 27 ){
-								GameObject gt = Instantiate(GroundTile) as GameObject;
+								GameObject gt = Instantiate(GroundTile);
 								gt.GetComponent<SpriteRenderer>().sprite = BaseTextures[levelTiles[i,k,j]-1];
 								gt.transform.localPosition = new Vector2(posi+i*2.56f,2.56f+((7-k)*-1.26f));
 								gt.transform.parent = this.transform;
 								gt.GetComponent<SpriteRenderer>().sortingOrder = j;
 							}else{
-								GameObject Bott = Instantiate(GroundTile) as GameObject;
+								GameObject Bott = Instantiate(GroundTile);
 								Bott.GetComponent<SpriteRenderer>().sprite = BaseTextures[levelTiles[i,k,j]-1];
 								Bott.transform.localPosition = new Vector2(posi+i*2.56f,2.56f+((7-k)*-1.26f));
 								Bott.transform.parent = this.transform;
@@ -382,7 +382,7 @@ public class LevelImporter : MonoBehaviour {
 							}
 						}
 						if(j == 1){//groundtiletoggle
-							GameObject gt = Instantiate(GroundTile) as GameObject;
+							GameObject gt = Instantiate(GroundTile);
 							gt.GetComponent<SpriteRenderer>().sprite = BaseTextures[levelTiles[i,k,j]-1];
 							gt.transform.localPosition = new Vector2(posi+i*2.56f,2.56f+((7-k)*-1.26f));
 							gt.transform.parent = this.transform;
@@ -390,7 +390,7 @@ public class LevelImporter : MonoBehaviour {
 							gt.GetComponent<BoxCollider2D>().enabled = true;
 						}
 						if(j == 2){//groundtiletoggle
-							GameObject gt = Instantiate(GroundTile) as GameObject;
+							GameObject gt = Instantiate(GroundTile);
 							gt.GetComponent<SpriteRenderer>().sprite = BaseTextures[levelTiles[i,k,j]-1];
 							gt.transform.localPosition = new Vector2(posi+i*2.56f,2.56f+((7-k)*-1.26f));
 							gt.transform.parent = this.transform;
@@ -402,19 +402,19 @@ public class LevelImporter : MonoBehaviour {
 							// are 88, 77 and 26 rather than the shop's values.
 							switch(levelTiles[i,k,j]){
 							case 88:
-								GameObject td = Instantiate(TrapTiles[0]) as GameObject;
+								GameObject td = Instantiate(TrapTiles[0]);
 								td.GetComponent<SpriteRenderer>().sprite = BaseTextures[levelTiles[i,k,j]-1];
 								td.transform.localPosition = new Vector2(posi+i*2.56f,2.56f+((7-k)*-1.26f));
 								td.transform.parent = this.transform;
 								break;
 							case 77:
-								GameObject tu = Instantiate(TrapTiles[1]) as GameObject;
+								GameObject tu = Instantiate(TrapTiles[1]);
 								tu.GetComponent<SpriteRenderer>().sprite = BaseTextures[levelTiles[i,k,j]-1];
 								tu.transform.localPosition = new Vector2(posi+i*2.56f,2.56f+((7-k)*-1.26f));
 								tu.transform.parent = this.transform;
 								break;
 							case 26:
-								GameObject tr = Instantiate(TrapTiles[2]) as GameObject;
+								GameObject tr = Instantiate(TrapTiles[2]);
 								tr.GetComponent<SpriteRenderer>().sprite = BaseTextures[levelTiles[i,k,j]-1];
 								tr.transform.localPosition = new Vector2(posi+i*2.56f,2.56f+((7-k)*-1.26f));
 								tr.transform.parent = this.transform;
@@ -424,7 +424,7 @@ public class LevelImporter : MonoBehaviour {
 							if(levelTiles[i,k,j] == 38 || levelTiles[i,k,j] == 37 || levelTiles[i,k,j] == 36 || levelTiles[i,k,j] == 35 || levelTiles[i,k,j] == 48
 							||levelTiles[i,k,j] == 47 || levelTiles[i,k,j] == 46 || levelTiles[i,k,j] == 45 || levelTiles[i,k,j] == 56 || levelTiles[i,k,j] == 55 || levelTiles[i,k,j] == 66
 							   || levelTiles[i,k,j] == 65 || levelTiles[i,k,j] == 76 || levelTiles[i,k,j] == 75 || levelTiles[i,k,j] == 86 || levelTiles[i,k,j] == 85 ){
-								GameObject tl = Instantiate(TrapTiles[3]) as GameObject;
+								GameObject tl = Instantiate(TrapTiles[3]);
 								tl.GetComponent<SpriteRenderer>().sprite = BaseTextures[levelTiles[i,k,j]-1];
 								tl.transform.localPosition = new Vector2(posi+i*2.56f,2.56f+((7-k)*-1.26f));
 								tl.transform.parent = this.transform;
@@ -432,7 +432,7 @@ public class LevelImporter : MonoBehaviour {
 								// Any other gid on the trap layer becomes a plain tile, with two
 								// gids given special roles below.
 								Debug.Log(levelTiles[i,k,j]);
-								GameObject gt = Instantiate(GroundTile) as GameObject;
+								GameObject gt = Instantiate(GroundTile);
 								gt.GetComponent<SpriteRenderer>().sprite = BaseTextures[levelTiles[i,k,j]-1];
 								gt.transform.localPosition = new Vector2(posi+i*2.56f,2.56f+((7-k)*-1.26f));
 								gt.transform.parent = this.transform;
@@ -460,7 +460,7 @@ public class LevelImporter : MonoBehaviour {
 						}//traptiletoggle
 						if(j == 4){//npctile
 							if(levelTiles[i,k,j] == 18){
-								GameObject npct = Instantiate(EnemyTile) as GameObject;
+								GameObject npct = Instantiate(EnemyTile);
 								npct.transform.localPosition = new Vector2(posi+i*2.56f,2.56f+((7-k)*-1.26f));
 								npct.transform.parent = this.transform;
 								npct.GetComponent<SpriteRenderer>().sortingOrder = 20;
@@ -475,7 +475,7 @@ public class LevelImporter : MonoBehaviour {
 							// Gid 8 places the same enemy but calls StartDead on it right after HP
 							// is set.
 							if(levelTiles[i,k,j] == 8){
-								GameObject npcb = Instantiate(EnemyTile) as GameObject;
+								GameObject npcb = Instantiate(EnemyTile);
 								npcb.transform.localPosition = new Vector2(posi+i*2.56f,2.56f+((7-k)*-1.26f));
 								npcb.transform.parent = this.transform;
 								npcb.GetComponent<SpriteRenderer>().sortingOrder = 20;
@@ -487,7 +487,7 @@ public class LevelImporter : MonoBehaviour {
 							}
 						}
 						if(j == 5){//cointile
-							GameObject ct = Instantiate(CoinTile) as GameObject;
+							GameObject ct = Instantiate(CoinTile);
 							ct.transform.localPosition = new Vector2(posi+i*2.56f,2.56f+((7-k)*-1.26f));
 							ct.transform.parent = this.transform;
 							ct.GetComponent<SpriteRenderer>().sortingOrder = j;

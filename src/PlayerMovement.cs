@@ -280,7 +280,7 @@ public class PlayerMovement : MonoBehaviour {
 		if (PlayerNumber == 1) {
 			if (Input.GetButton ("Fire4")) {
 				if (TempUnstuck == null) {
-					TempUnstuck = ((GameObject)(Instantiate (Unstuck)));
+					TempUnstuck = Instantiate (Unstuck);
 					// Holding Fire4 for three seconds moves this player onto the partner's
 					// position; the marker is created only once per hold.
 					UnstuckTime = Time.realtimeSinceStartup + 3f;
@@ -321,13 +321,13 @@ public class PlayerMovement : MonoBehaviour {
 				if (Weapon.GetComponent<WeaponController> ().WeaponType == "Bow") {
 					Weapon.GetComponent<WeaponController> ().Swing ();
 					if (transform.localScale.x == -.5f) {
-						GameObject go = ((GameObject)(Instantiate (Arrow)));
+						GameObject go = Instantiate (Arrow);
 						go.transform.localPosition = new Vector2 (transform.localPosition.x - 1.5f, transform.localPosition.y);
 						go.GetComponent<ProjectileController> ().Direction = "Right";
 						go.transform.localScale = new Vector2 (2f,2f);
 
 					} else {
-						GameObject go = ((GameObject)(Instantiate (Arrow)));
+						GameObject go = Instantiate (Arrow);
 						go.transform.localPosition = new Vector2 (transform.localPosition.x + 1.5f, transform.localPosition.y);
 						go.GetComponent<ProjectileController> ().Direction = "Left";
 						go.transform.localScale = new Vector2 (-2f,2f);
@@ -387,7 +387,7 @@ public class PlayerMovement : MonoBehaviour {
 					Weapon.GetComponent<WeaponController> ().Swing ();
 					Camera.main.GetComponent<MusicPlayer> ().PlaySound ("shoot");
 					if (transform.localScale.x == -.5f) {
-						GameObject go = ((GameObject)(Instantiate (Arrow)));
+						GameObject go = Instantiate (Arrow);
 						go.transform.localPosition = new Vector2 (transform.localPosition.x + 1.5f, transform.localPosition.y);
 						go.GetComponent<ProjectileController> ().Direction = "Right";
 						go.GetComponent<ProjectileController> ().IsPlayer = true;
@@ -395,7 +395,7 @@ public class PlayerMovement : MonoBehaviour {
 						go.GetComponent<ProjectileController> ().Damage = Damage;
 
 					} else {
-						GameObject go = ((GameObject)(Instantiate (Arrow)));
+						GameObject go = Instantiate (Arrow);
 						go.transform.localPosition = new Vector2 (transform.localPosition.x - 1.5f, transform.localPosition.y);
 						go.GetComponent<ProjectileController> ().Direction = "Left";
 						go.transform.localScale = new Vector2 (-2f, 2f);
