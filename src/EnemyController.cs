@@ -32,10 +32,9 @@ public class EnemyController : MonoBehaviour {
 				transform.localScale=new Vector3(0.75f,0.75f,1.0f);
 			}
 			GetComponent<BoxCollider2D>().enabled=true;
-			float distanc=10000000;
 			// Nearest player is only retargeted within 10 units; otherwise the previous target is
 			// kept, and PlayerTarget starts at 0 so no force applies until someone comes near.
-			distanc = Vector2.Distance(transform.localPosition,Player1.transform.localPosition);
+			float distanc = Vector2.Distance(transform.localPosition,Player1.transform.localPosition);
 			if(Vector2.Distance(transform.localPosition,Player2.transform.localPosition)<distanc){
 				distanc = Vector2.Distance(transform.localPosition,Player2.transform.localPosition);
 				if(distanc < 10){

@@ -164,10 +164,9 @@ public class LevelImporter : MonoBehaviour {
 	public void LoadLevel(int LevelPos){
 		levelsloaded++;
 		XmlDocument xmlDoc = new XmlDocument();
-		int number = 0;
 		// Upper bound grows with LevelPos, so later slots can reach the higher bands; LevelPos 10
 		// gives 0-14.
-		number = UnityEngine.Random.Range(0,10+(LevelPos/2));
+		int number = UnityEngine.Random.Range(0,10+(LevelPos/2));
 		if(number>8){
 			number = UnityEngine.Random.Range(27,33);
 		}
@@ -522,8 +521,7 @@ public class LevelImporter : MonoBehaviour {
 			}
 		}
 
-		var posi2 = Player1.transform.position;
-		if(posi2.x < 20){
+		if(Player1.transform.position.x < 20){
 			// Both players must be left of x=20, inside the shop area, and a level must have been
 			// loaded since the last reset.
 			if(Player2.transform.position.x < 20 && levelsloaded >1){

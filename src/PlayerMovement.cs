@@ -247,8 +247,7 @@ public class PlayerMovement : MonoBehaviour {
 
 		// After a hit or potion tint, green and blue rise by 0.01 per frame while red is forced to
 		// 1; for example a red hit returns toward white in about 100 frames.
-		Color temp = new Color (0.9f, 0.9f, 0.9f);
-		if (GetComponent<SpriteRenderer> ().color != temp) {
+		if (GetComponent<SpriteRenderer> ().color != new Color (0.9f, 0.9f, 0.9f)) {
 			GetComponent<SpriteRenderer> ().color = new Color (1f, GetComponent<SpriteRenderer> ().color.g + 0.01f, GetComponent<SpriteRenderer> ().color.b + 0.01f);
 		}
 		//slime
@@ -285,7 +284,6 @@ public class PlayerMovement : MonoBehaviour {
 					// position; the marker is created only once per hold.
 					UnstuckTime = Time.realtimeSinceStartup + 3f;
 				}
-				;
 				TempUnstuck.transform.position = gameObject.transform.position;
 		
 			} else {
@@ -293,7 +291,6 @@ public class PlayerMovement : MonoBehaviour {
 					Destroy (TempUnstuck);
 					// Releasing early cancels the snap by moving the deadline far away again.
 					UnstuckTime = Time.realtimeSinceStartup + 1412312300.0f;
-					;
 
 				}
 			}
@@ -338,7 +335,6 @@ public class PlayerMovement : MonoBehaviour {
 				if (Weapon.GetComponent<WeaponController> ().WeaponType == "Sword") {
 					Camera.main.GetComponent<MusicPlayer> ().PlaySound ("swing");
 					Weapon.GetComponent<WeaponController> ().Swing ();
-					;
 				}
 			} 
 
@@ -406,7 +402,6 @@ public class PlayerMovement : MonoBehaviour {
 				}
 				if (Weapon.GetComponent<WeaponController> ().WeaponType == "Sword") {
 					Weapon.GetComponent<WeaponController> ().Swing ();
-					;
 				}
 			} 
 

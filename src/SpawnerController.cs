@@ -17,8 +17,7 @@ public class SpawnerController : MonoBehaviour {
 	void Update () {
         // Picks the nearer player; spawning turns on once either is within 10 units and never
         // turns off.
-        float distance = 10000000f;
-        distance = Vector2.Distance(this.transform.localPosition, Player1.transform.localPosition);
+        float distance = Vector2.Distance(this.transform.localPosition, Player1.transform.localPosition);
         if (Vector2.Distance(this.transform.localPosition, Player2.transform.localPosition) < distance)
         {
             distance = Vector2.Distance(this.transform.localPosition, Player2.transform.localPosition);
