@@ -52,11 +52,11 @@ public class CameraFollow : MonoBehaviour {
 
 		NewPos = (Target1.localPosition + Target2.localPosition)/2;
 		if(Direction=="Right"){
-			float distanc = Vector2.Distance(Target1.localPosition,Target2.localPosition);
+			float distance = Vector2.Distance(Target1.localPosition,Target2.localPosition);
 			// When players are closer than 8 units the aim point is pushed ahead by the gap, e.g.
 			// 3 apart shifts it 5 to the right.
-			if((8.0f - distanc)>0){
-				NewPos.x+=(8.0f - distanc);
+			if((8.0f - distance)>0){
+				NewPos.x+=(8.0f - distance);
 			}
 		}
 		if(Direction=="Right"){

@@ -34,10 +34,10 @@ public class EnemyController : MonoBehaviour {
 			GetComponent<BoxCollider2D>().enabled=true;
 			// Nearest player is only retargeted within 10 units; otherwise the previous target is
 			// kept, and PlayerTarget starts at 0 so no force applies until someone comes near.
-			float distanc = Vector2.Distance(transform.localPosition,Player1.transform.localPosition);
-			if(Vector2.Distance(transform.localPosition,Player2.transform.localPosition)<distanc){
-				distanc = Vector2.Distance(transform.localPosition,Player2.transform.localPosition);
-				if(distanc < 10){
+			float distance = Vector2.Distance(transform.localPosition,Player1.transform.localPosition);
+			if(Vector2.Distance(transform.localPosition,Player2.transform.localPosition)<distance){
+				distance = Vector2.Distance(transform.localPosition,Player2.transform.localPosition);
+				if(distance < 10){
 					// A dead nearest player hands the target to the other one without checking
 					// that player's Living flag.
 					if(Player2.GetComponent<PlayerMovement>().Living){
@@ -47,7 +47,7 @@ public class EnemyController : MonoBehaviour {
 					}
 				}
 			}else{
-				if(distanc < 10){
+				if(distance < 10){
 					if(Player1.GetComponent<PlayerMovement>().Living){
 						PlayerTarget=1;
 					}else{

@@ -373,11 +373,11 @@ public class LevelImporter : MonoBehaviour {
 								gt.transform.parent = this.transform;
 								gt.GetComponent<SpriteRenderer>().sortingOrder = j;
 							}else{
-								GameObject Bott = Instantiate(GroundTile);
-								Bott.GetComponent<SpriteRenderer>().sprite = BaseTextures[levelTiles[i,k,j]-1];
-								Bott.transform.localPosition = new Vector2(posi+i*2.56f,2.56f+((7-k)*-1.26f));
-								Bott.transform.parent = this.transform;
-								Bott.GetComponent<SpriteRenderer>().sortingOrder = j;
+								GameObject gt = Instantiate(GroundTile);
+								gt.GetComponent<SpriteRenderer>().sprite = BaseTextures[levelTiles[i,k,j]-1];
+								gt.transform.localPosition = new Vector2(posi+i*2.56f,2.56f+((7-k)*-1.26f));
+								gt.transform.parent = this.transform;
+								gt.GetComponent<SpriteRenderer>().sortingOrder = j;
 							}
 						}
 						if(j == 1){//groundtiletoggle
@@ -502,9 +502,9 @@ public class LevelImporter : MonoBehaviour {
 	/// </summary>
 	public void ActivateTraps(){
 		TrapsActivate = Time.realtimeSinceStartup + 2;
-		foreach(GameObject pie in UnFilledSpikes){
-			pie.GetComponent<BoxCollider2D>().enabled = true;
-			pie.GetComponent<SpriteRenderer>().sprite = SpikeUp;
+		foreach(GameObject spike in UnFilledSpikes){
+			spike.GetComponent<BoxCollider2D>().enabled = true;
+			spike.GetComponent<SpriteRenderer>().sprite = SpikeUp;
 		}
 	}
 	// Update is called once per frame
@@ -514,10 +514,10 @@ public class LevelImporter : MonoBehaviour {
 		// so this runs only once.
 		if(TrapsActivate < Time.realtimeSinceStartup){
 			TrapsActivate = Time.realtimeSinceStartup + 13242134f;
-			foreach(GameObject pie in UnFilledSpikes){
+			foreach(GameObject spike in UnFilledSpikes){
 
-				pie.GetComponent<BoxCollider2D>().enabled = false;
-				pie.GetComponent<SpriteRenderer>().sprite = SpikeDown;
+				spike.GetComponent<BoxCollider2D>().enabled = false;
+				spike.GetComponent<SpriteRenderer>().sprite = SpikeDown;
 			}
 		}
 
