@@ -7,7 +7,7 @@ using System.Reflection;
 namespace UnityEngine {
 
 public static class Engine {
-	const float dt = 0.02f;
+	internal const float dt = 0.02f;
 	internal static int frame;
 	internal static List<GameObject> objects = new List<GameObject>();
 	internal static List<GameObject> destroys = new List<GameObject>();

@@ -62,7 +62,7 @@ public static class Random {
 
 // The clock moves on a fixed 0.02 s a frame, so that a run repeats exactly.
 public static class Time {
-	public static float realtimeSinceStartup { get { return Engine.frame * 0.02f; } }
+	public static float realtimeSinceStartup { get { return Engine.frame * Engine.dt; } }
 }
 
 // Fed by the host: axes held at a value, buttons held down.
